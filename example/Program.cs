@@ -1,7 +1,9 @@
 // Starts the game as the engine would, then runs it from commands typed one a line; see README.md.
 using System;
+using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 
 public static class Program
@@ -30,8 +32,13 @@ public static class Program
         switch (_words.Length == 0 ? "" : _words[0])
         {
             case "wait" when _words.Length == 2 && Number(_words[1], out x):
-                for (int i = 0; i < Math.Round(x / Frame) && !Player.quit; i++)
+                // In real time, as on the phone: the game's saved time stamps follow the clock.
+                Stopwatch clock = Stopwatch.StartNew();
+                for (int i = 1; i <= Math.Round(x / Frame) && !Player.quit; i++)
+                {
                     Player.Frame(Frame);
+                    Thread.Sleep(Math.Max(0, (int)(i * Frame * 1000 - clock.ElapsedMilliseconds)));
+                }
                 return true;
             case "touch" when _words.Length == 3 && Number(_words[1], out x) && Number(_words[2], out y):
                 Input.SetTouch(new Vector2(x, y));
