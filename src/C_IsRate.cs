@@ -31,8 +31,7 @@ public class C_IsRate : MonoBehaviour {
 			RaycastHit hit;
 			if (Physics.Raycast(ray, out hit, 50f)) {
 				if(hit.collider.CompareTag("rateBut")) {
-					C_IsRate.RateButton _return = hit.collider.GetComponent<C_RateButtons>().f_Click();
-					if( _return == C_IsRate.RateButton.open){
+					if( hit.collider.GetComponent<C_RateButtons>().f_Click() == C_IsRate.RateButton.open){
 						f_ClickRate_OK();
 					}else{
 						f_ClickRate_Cancel();

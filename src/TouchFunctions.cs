@@ -31,7 +31,7 @@ public class TouchFunctions : MonoBehaviour {
 	
 	private bool exitApp = false;
 	void Awake(){
-		m_sf = GameObject.FindGameObjectWithTag("scenaFader").GetComponent<ScenaFader>() as ScenaFader;
+		m_sf = GameObject.FindGameObjectWithTag("scenaFader").GetComponent<ScenaFader>();
 		m_contView = GetComponent <Control_view> ();
 	}
 	

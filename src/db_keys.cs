@@ -62,8 +62,7 @@ public class db_keys : MonoBehaviour
     public static int f_GetDataTimeNow()
     {
 
-        int ss = (Int32)(DateTime.UtcNow.Subtract(new System.DateTime(2014, 3, 6))).TotalSeconds;
-        return ss;
+        return (Int32)(DateTime.UtcNow.Subtract(new System.DateTime(2014, 3, 6))).TotalSeconds;
     }
     /// <summary>
     /// Seconds elapsed since a stamp on the same scale, e.g. now 1000 and _ticks 400 gives 600.
@@ -71,8 +70,7 @@ public class db_keys : MonoBehaviour
     public static int f_GetRaznicaTicks(int _ticks)
     {
 
-        int az = (Int32)(DateTime.UtcNow.Subtract(new System.DateTime(2014, 3, 6))).TotalSeconds - _ticks;
-        return az;
+        return (Int32)(DateTime.UtcNow.Subtract(new System.DateTime(2014, 3, 6))).TotalSeconds - _ticks;
     }
 
 }

@@ -193,8 +193,7 @@ public class db_start : MonoBehaviour {
         AsyncOperation async = Application.LoadLevelAsync("game");
         while (!async.isDone)
         {
-            float progress = async.progress * 100.0f;
-            m_procent = Mathf.RoundToInt(progress);
+            m_procent = Mathf.RoundToInt(async.progress * 100.0f);
             loadProgress.scale = new Vector3(m_procent * 0.01f, 1f, 1f);
             yield return true;
         }
