@@ -61,7 +61,8 @@ public class C_IsRate : MonoBehaviour {
 
 			Vector3 _toVec = new Vector3(_to,_to,1);
 			print("do");
-			// At 1.21 per second, 0 to 1 takes about 0.83 s.
+			// x and y move together along a diagonal 1.41 long, so at 1.21 per second 0 to 1 takes
+			// about 1.17 s.
 			while(Vector3.Distance(m_trans.localScale,_toVec) > 0.01f){
 				print("end");
 				m_trans.localScale = Vector3.MoveTowards(m_trans.localScale,_toVec,Time.deltaTime * 1.21f);
